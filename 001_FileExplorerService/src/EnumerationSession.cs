@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace FileExplorerService
+{
+    internal class EnumerationSession : Session
+    {
+        private const int MaxFetch = 20;
+        private IEnumerator<string> enumerator;
+        private readonly string path;
+
+        public EnumerationSession(string path)
+        {
+            this.path = path;
+            this.enumerator = Directory.GetFileSystemEntries(path).Cast<string>().GetEnumerator();
+        }
+
+        public FileElements GetNext()
+        {
+            this.UsingSession();
+
+            List<FileElement> content = new List<FileElement>(MaxFetch);
+            for (int i = 0; i < MaxFetch; i++)
+            {
+                if (!this.enumerator.MoveNext())
+                {
+                    return new FileElements() { Content = content, IsMore = false };
+                }
+
+                var path = enumerator.Current;
+                bool isFile = File.Exists(path);
+                content.Add(new FileElement() { IsFile = isFile, Name = Path.GetFileName(path) });
+            }
+
+            return new FileElements() { Content = content, IsMore = true };
+        }
+
+
+    }
+}
