@@ -36,7 +36,7 @@ namespace FileExplorerServiceHost
         {
             // Runs after the window has closed, so the service host may still be open; nothing
             // here calls Stop or Dispose on the view model.
-            FileExplorerServiceHost.Properties.Settings.Default["CurrentDirectory"] = App.ViewModel.CurrentDownloadDirectory;
+            FileExplorerServiceHost.Properties.Settings.Default["DownloadDirectory"] = App.ViewModel.CurrentDownloadDirectory;
             FileExplorerServiceHost.Properties.Settings.Default.Save();
 
         }
