@@ -42,3 +42,31 @@ namespace Tests
         }
     }
 }
+
+namespace Tests
+{
+    /// <summary>
+    /// The device folder (PHONE_ROOT) shared by the tests of this process, with the app's store.
+    /// </summary>
+    static class Device
+    {
+        public static readonly string Root = Init();
+
+        static string Init()
+        {
+            var root = TestFolder.Make();
+            Environment.SetEnvironmentVariable("PHONE_ROOT", root);
+            return root;
+        }
+
+        public static string Store
+        {
+            get { return Host(Obtano.WP7.NativeAccess.IO.PathInfo.RootIsolatedStorage); }
+        }
+
+        public static string Host(string devicePath)
+        {
+            return Path.Combine(Root, devicePath.Replace('\\', '/').Trim('/'));
+        }
+    }
+}

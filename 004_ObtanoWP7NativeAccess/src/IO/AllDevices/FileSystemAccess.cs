@@ -5,13 +5,14 @@ using System.IO;
 using System.IO.IsolatedStorage;
 using Obtano.WP7.NativeAccess.ComWrapper.AllDevices.COM_NativeIO;
 using COM_NativeIO = Obtano.WP7.NativeAccess.ComWrapper.AllDevices.COM_NativeIO;
-using File = Obtano.WP7.NativeAccess.ComWrapper.AllDevices.COM_NativeIO.File;
-using FileShare = Obtano.WP7.NativeAccess.ComWrapper.AllDevices.COM_NativeIO.FileShare;
-using Directory = Obtano.WP7.NativeAccess.ComWrapper.AllDevices.COM_NativeIO.Directory;
 using FileAccess = System.IO.FileAccess;
 
 namespace Obtano.WP7.NativeAccess.IO.AllDevices
 {
+    using File = Obtano.WP7.NativeAccess.ComWrapper.AllDevices.COM_NativeIO.File;
+    using FileShare = Obtano.WP7.NativeAccess.ComWrapper.AllDevices.COM_NativeIO.FileShare;
+    using Directory = Obtano.WP7.NativeAccess.ComWrapper.AllDevices.COM_NativeIO.Directory;
+
     /// <summary>
     /// Reads anywhere on the device through the native layer; writes go to a copy in the private
     /// TEMPFILES folder, which is wrapped together with the target path.

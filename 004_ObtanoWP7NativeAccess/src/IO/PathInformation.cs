@@ -1,0 +1,9 @@
+namespace Obtano.WP7.NativeAccess.IO
+{
+    public enum PathInformation
+    {
+        NotExistent,
+        File,
+        Directory
+    }
+}

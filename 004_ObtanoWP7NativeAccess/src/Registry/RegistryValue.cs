@@ -1,0 +1,66 @@
+using Obtano.WP7.NativeAccess.Helper;
+
+namespace Obtano.WP7.NativeAccess.Registry
+{
+    /// <summary>
+    /// A value by its key path and name ("HKEY_LOCAL_MACHINE\Software\Name"). Setting Value
+    /// writes it with the kind of its type (int, string, byte[], string[]); null deletes it.
+    /// </summary>
+    public class RegistryValue
+    {
+        public RegistryValue(string fullPath)
+        {
+            var index = fullPath.LastIndexOf('\\');
+            KeyPath = index < 0 ? "" : fullPath.Substring(0, index);
+            Name = fullPath.Substring(index + 1);
+        }
+
+        public string KeyPath { get; private set; }
+
+        public string Name { get; private set; }
+
+        public string FullPath
+        {
+            get { return KeyPath + "\\" + Name; }
+        }
+
+        public RegistryValueKind ValueType
+        {
+            get
+            {
+                RootKey root;
+                string subKey;
+                Registry.Split(KeyPath, out root, out subKey);
+                return AccessManager<IRegistryAccess>.Instance.GetValueType(root, subKey, Name);
+            }
+        }
+
+        public object Value
+        {
+            get
+            {
+                RootKey root;
+                string subKey;
+                Registry.Split(KeyPath, out root, out subKey);
+                return AccessManager<IRegistryAccess>.Instance.GetValue(root, subKey, Name);
+            }
+            set
+            {
+                RootKey root;
+                string subKey;
+                Registry.Split(KeyPath, out root, out subKey);
+                var access = AccessManager<IRegistryAccess>.Instance;
+                if (value == null)
+                {
+                    access.DeleteValue(root, subKey, Name);
+                    return;
+                }
+                var kind = value is int ? RegistryValueKind.DWord
+                    : value is string ? RegistryValueKind.String
+                    : value is byte[] ? RegistryValueKind.Binary
+                    : value is string[] ? RegistryValueKind.MultiString : RegistryValueKind.Unknown;
+                access.SetValue(root, subKey, Name, value, kind);
+            }
+        }
+    }
+}

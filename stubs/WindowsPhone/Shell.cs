@@ -1,0 +1,1 @@
+namespace WindowsPhone { public static class Shell { public static void Main(string[] args) { } } }
