@@ -8,7 +8,7 @@ namespace Obtano.Wp7.AdvancedExplorer
         /// Moves the last element into its sorted place. The rest must already be sorted, and the
         /// list must not be empty.
         /// </summary>
-        public static void SortOne<T>(IList<T> values, System.Comparison<T> comparison)
+        public static void SortOne<T>(this IList<T> values, System.Comparison<T> comparison)
         {
             var lastIndex = values.Count - 1;
             var item = values[lastIndex];

@@ -1,12 +1,10 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
-using System.Windows.Media.Animation;
 using Microsoft.Phone.Controls;
 
 namespace Obtano.Wp7.AdvancedExplorer
 {
-    public partial class InfoPage
+    public partial class InfoPage : PhoneApplicationPage
     {
         public InfoPage()
         {

@@ -1,10 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
-using System.Windows.Media.Animation;
 using Microsoft.Phone.Controls;
-using Microsoft.Phone.Tasks;
 
 namespace Obtano.Wp7.AdvancedExplorer
 {

@@ -1,8 +1,6 @@
 namespace Obtano.Wp7.AdvancedExplorer {
     using System.Windows;
     using System.Windows.Controls;
-    using System.Windows.Ink;
-    using System.Windows.Media.Animation;
     using Microsoft.Xna.Framework.GamerServices;
     using Microsoft.Xna.Framework;
 

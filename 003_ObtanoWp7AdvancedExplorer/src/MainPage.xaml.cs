@@ -5,11 +5,12 @@ using Microsoft.Phone.Controls;
 using Obtano.WP7.NativeAccess.IO;
 using Obtano.WP7.NativeAccess.Registry;
 using System.IO;
+using DirectoryInfo = Obtano.WP7.NativeAccess.IO.DirectoryInfo;
+using FileInfo = Obtano.WP7.NativeAccess.IO.FileInfo;
 using Obtano.Wp7.AdvancedExplorer.ViewModels;
 using System.Linq;
 using Microsoft.Phone.Shell;
 using System.ComponentModel;
-using System.Windows.Resources;
 using System.Diagnostics.CodeAnalysis;
 
 

@@ -9,7 +9,7 @@ using Obtano.Wp7.AdvancedExplorer.ViewModels;
 
 namespace Obtano.Wp7.AdvancedExplorer
 {
-    public partial class SetRegistryKeyWindow
+    public partial class SetRegistryKeyWindow : PhoneApplicationPage
     {
         public SetRegistryKeyWindow()
         {
@@ -58,12 +58,12 @@ namespace Obtano.Wp7.AdvancedExplorer
                     case Obtano.WP7.NativeAccess.Registry.RegistryValueKind.String:
                         regValue.Value = viewModel.Value;
                         break;
-                    case Obtano.WP7.NativeAccess.Registry.RegistryValueKind.BinaryData:
+                    case Obtano.WP7.NativeAccess.Registry.RegistryValueKind.Binary:
                         // Binary data is entered as Base64 text, so invalid Base64 is reported as
                         // a failure to set.
                         regValue.Value = Convert.FromBase64String(viewModel.Value);
                         break;
-                    case Obtano.WP7.NativeAccess.Registry.RegistryValueKind.MultipleStrings:
+                    case Obtano.WP7.NativeAccess.Registry.RegistryValueKind.MultiString:
                         // Each line of the text becomes one string of the multi-string value.
                         regValue.Value = viewModel.Value.Split('\n');
                         break;

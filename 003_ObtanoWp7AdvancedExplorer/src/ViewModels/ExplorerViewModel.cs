@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Threading;
 using System.Windows;
-using System.Windows.Resources;
 using Obtano.WP7.NativeAccess.IO;
 using System.IO.IsolatedStorage;
 

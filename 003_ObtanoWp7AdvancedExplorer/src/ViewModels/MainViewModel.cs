@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Threading;
-using System.Windows.Resources;
 using Obtano.Wp7.AdvancedExplorer.Uploading;
 using Obtano.WP7.NativeAccess.IO;
 using Obtano.WP7.NativeAccess.Registry;
@@ -12,7 +11,6 @@ using System.Windows.Threading;
 using System.IO;
 using System.Windows.Controls;
 using Microsoft.Phone.Controls;
-using Obtano.Wp7.AdvancedExplorer.Uploading.Connection;
 
 namespace Obtano.Wp7.AdvancedExplorer.ViewModels
 {
