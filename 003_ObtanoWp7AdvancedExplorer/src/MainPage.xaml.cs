@@ -373,7 +373,7 @@ namespace Obtano.Wp7.AdvancedExplorer
                 }
                 else
                 {
-                    if (changedElement.ElementName != textbox.Text) // Don't do anything
+                    if (changedElement.ElementName == textbox.Text) // Don't do anything
                         return;
                     // Move instead of create
                     newElement = changedElement.Element.Move(App.ViewModel.ExplorerView.CurrentDirectory, textbox.Text, false);

@@ -26,6 +26,22 @@ namespace WindowsPhone
         {
         }
 
+        /// <summary>
+        /// A command that names nothing on the screen.
+        /// </summary>
+        private class NotOnScreen : Exception
+        {
+        }
+
+        private static T Find<T>(IEnumerable<T> candidates, Func<T, bool> match)
+        {
+            foreach (var candidate in candidates.Where(match))
+            {
+                return candidate;
+            }
+            throw new NotOnScreen();
+        }
+
         public static int Main(string[] args)
         {
             if (args.Length != 1)
@@ -115,27 +131,27 @@ namespace WindowsPhone
                 case "show":
                     break;
                 case "pivot":
-                    Visible(page).OfType<Pivot>().First().SelectedIndex = int.Parse(argument) - 1;
+                    Find(Visible(page).OfType<Pivot>(), p => int.Parse(argument) <= p.Items.Count).SelectedIndex = int.Parse(argument) - 1;
                     break;
                 case "tap":
                 case "doubletap":
                     var container = Item(page, argument);
-                    var element = Visible(container).First(e => GestureService.Find(e) != null);
+                    var element = Find(Visible(container), e => GestureService.Find(e) != null);
                     GestureService.Find(element).Raise(element, parts[0] == "doubletap");
                     break;
                 case "bar":
                     var bar = page.ApplicationBar;
-                    bar.Buttons.Cast<ApplicationBarMenuItem>().Concat(bar.MenuItems.Cast<ApplicationBarMenuItem>())
-                        .First(i => string.Equals(i.Text, rest, StringComparison.OrdinalIgnoreCase)).RaiseClick();
+                    Find(bar.Buttons.Cast<ApplicationBarMenuItem>().Concat(bar.MenuItems.Cast<ApplicationBarMenuItem>()),
+                        i => string.Equals(i.Text, rest, StringComparison.OrdinalIgnoreCase)).RaiseClick();
                     break;
                 case "type":
                     int index;
-                    var box = int.TryParse(argument, out index) ? Visible(Item(page, argument)).OfType<TextBox>().First() : Named<TextBox>(page, argument);
+                    var box = int.TryParse(argument, out index) ? Find(Visible(Item(page, argument)).OfType<TextBox>(), b => true) : Named<TextBox>(page, argument);
                     box.Text = parts.Length > 2 ? parts[2].Replace("\\n", "\n") : "";
                     WriteBack(box, "Text");
                     break;
                 case "click":
-                    Visible(Item(page, argument)).OfType<Button>().First().RaiseClick();
+                    Find(Visible(Item(page, argument)).OfType<Button>(), b => true).RaiseClick();
                     break;
                 case "check":
                     var check = Named<CheckBox>(page, argument);
@@ -144,7 +160,7 @@ namespace WindowsPhone
                     break;
                 case "pick":
                     var picker = Named<ListPicker>(page, argument);
-                    picker.SelectedItem = XamlLoader.Snapshot(picker.ItemsSource).First(i => i.ToString() == parts[2]);
+                    picker.SelectedItem = Find(XamlLoader.Snapshot(picker.ItemsSource), i => i.ToString() == rest.Substring(argument.Length).Trim());
                     WriteBack(picker, "SelectedItem");
                     break;
                 case "back":
@@ -191,12 +207,14 @@ namespace WindowsPhone
 
         private static T Named<T>(FrameworkElement page, string name) where T : FrameworkElement
         {
-            return Visible(page).OfType<T>().First(e => e.Name == name);
+            return Find(Visible(page).OfType<T>(), e => e.Name == name);
         }
 
         private static FrameworkElement Item(FrameworkElement page, string number)
         {
-            return Visible(page).OfType<ListBox>().First().Containers[int.Parse(number) - 1].Value;
+            int index;
+            var containers = Find(Visible(page).OfType<ListBox>(), l => true).Containers;
+            return Find(containers, c => int.TryParse(number, out index) && containers.IndexOf(c) == index - 1).Value;
         }
 
         /// <summary>
@@ -233,6 +251,10 @@ namespace WindowsPhone
             catch (Closed)
             {
                 throw;
+            }
+            catch (NotOnScreen)
+            {
+                output.WriteLine("not on the screen");
             }
             catch (Exception e)
             {
@@ -313,7 +335,7 @@ namespace WindowsPhone
                 {
                     quiet = DateTime.Now;
                 }
-                else if (DateTime.Now - quiet > TimeSpan.FromMilliseconds(150))
+                else if (DateTime.Now - quiet > TimeSpan.FromMilliseconds(400))
                 {
                     break;
                 }
