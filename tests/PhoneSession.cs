@@ -69,7 +69,7 @@ namespace Tests
             while ((line = process.StandardOutput.ReadLine()) != null)
             {
                 text.AppendLine(line);
-                if (line == "----" || line == "(closed)" || line.StartsWith("[message]") || line.StartsWith("[input]"))
+                if (line == "----" || line == "(closed)" || line.EndsWith("(ok)") || line.EndsWith("(ok/cancel)") || line.EndsWith("(text/cancel)"))
                 {
                     break;
                 }

@@ -70,3 +70,41 @@ namespace Tests
         }
     }
 }
+
+namespace Tests
+{
+    /// <summary>
+    /// A device folder for one phone test: \Docs\a.txt outside the store, and in the app's store a
+    /// folder "work" holding one.txt, two.log and the folder "sub".
+    /// </summary>
+    static class PhoneDevice
+    {
+        public const string Store = "\\Applications\\Data\\{6d5c1c52-3a8e-4f0b-9b7e-2f4a1d8c9e31}\\Data\\IsolatedStore";
+
+        public static PhoneSession Start()
+        {
+            var root = TestFolder.Make();
+            Directory.CreateDirectory(Path.Combine(root, "Docs"));
+            File.WriteAllText(Path.Combine(root, "Docs", "a.txt"), "outside");
+            var work = HostPath(root, Store + "\\work");
+            Directory.CreateDirectory(Path.Combine(work, "sub"));
+            File.WriteAllText(Path.Combine(work, "one.txt"), "one");
+            File.WriteAllText(Path.Combine(work, "two.log"), "two");
+            return new PhoneSession(root);
+        }
+
+        public static string HostPath(string root, string devicePath)
+        {
+            return Path.Combine(root, devicePath.Replace('\\', '/').Trim('/'));
+        }
+
+        /// <summary>
+        /// Opens the store's "work" folder through "Go To ...".
+        /// </summary>
+        public static string OpenWork(this PhoneSession phone)
+        {
+            phone.Send("bar Go To ...");
+            return phone.Send(Store + "\\work");
+        }
+    }
+}
