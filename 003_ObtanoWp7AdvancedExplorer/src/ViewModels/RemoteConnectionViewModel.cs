@@ -6,7 +6,6 @@ using System.Windows;
 using Obtano.Wp7.AdvancedExplorer.Uploading;
 using Obtano.Wp7.AdvancedExplorer.Resources;
 using Obtano.Wp7.AdvancedExplorer.FileExchangeService;
-using Obtano.WP7.NativeAccess;
 using Obtano.WP7.NativeAccess.IO;
 
 namespace Obtano.Wp7.AdvancedExplorer.ViewModels

@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Threading;
 using System.Windows.Media.Imaging;
 using Obtano.Wp7.AdvancedExplorer.FileExchangeService;
-using Obtano.WP7.NativeAccess;
 using Obtano.WP7.NativeAccess.IO;
 
 namespace Obtano.Wp7.AdvancedExplorer.ViewModels

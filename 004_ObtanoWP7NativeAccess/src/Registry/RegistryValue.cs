@@ -4,7 +4,8 @@ namespace Obtano.WP7.NativeAccess.Registry
 {
     /// <summary>
     /// A value by its key path and name ("HKEY_LOCAL_MACHINE\Software\Name"). Setting Value
-    /// writes it with the kind of its type (int, string, byte[], string[]); null deletes it.
+    /// writes it with the kind of its type (int, string, byte[], string[]), as the access converts
+    /// values of unknown kind; null deletes it.
     /// </summary>
     public class RegistryValue
     {
@@ -30,8 +31,7 @@ namespace Obtano.WP7.NativeAccess.Registry
             {
                 RootKey root;
                 string subKey;
-                Registry.Split(KeyPath, out root, out subKey);
-                return AccessManager<IRegistryAccess>.Instance.GetValueType(root, subKey, Name);
+                return Access(out root, out subKey).GetValueType(root, subKey, Name);
             }
         }
 
@@ -41,26 +41,28 @@ namespace Obtano.WP7.NativeAccess.Registry
             {
                 RootKey root;
                 string subKey;
-                Registry.Split(KeyPath, out root, out subKey);
-                return AccessManager<IRegistryAccess>.Instance.GetValue(root, subKey, Name);
+                return Access(out root, out subKey).GetValue(root, subKey, Name);
             }
             set
             {
                 RootKey root;
                 string subKey;
-                Registry.Split(KeyPath, out root, out subKey);
-                var access = AccessManager<IRegistryAccess>.Instance;
+                var access = Access(out root, out subKey);
                 if (value == null)
                 {
                     access.DeleteValue(root, subKey, Name);
-                    return;
                 }
-                var kind = value is int ? RegistryValueKind.DWord
-                    : value is string ? RegistryValueKind.String
-                    : value is byte[] ? RegistryValueKind.Binary
-                    : value is string[] ? RegistryValueKind.MultiString : RegistryValueKind.Unknown;
-                access.SetValue(root, subKey, Name, value, kind);
+                else
+                {
+                    access.SetValue(root, subKey, Name, value, RegistryValueKind.Unknown);
+                }
             }
+        }
+
+        private IRegistryAccess Access(out RootKey root, out string subKey)
+        {
+            Registry.Split(KeyPath, out root, out subKey);
+            return AccessManager<IRegistryAccess>.Instance;
         }
     }
 }
