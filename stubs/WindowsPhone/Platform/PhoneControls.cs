@@ -154,8 +154,6 @@ namespace Microsoft.Phone.Controls
     public class ListPicker : ItemsControl
     {
         public object SelectedItem { get; set; }
-
-        public object Header { get; set; }
     }
 
     public class GestureEventArgs : EventArgs

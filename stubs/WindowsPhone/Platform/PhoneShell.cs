@@ -6,13 +6,6 @@ using System.Collections.Generic;
 
 namespace Microsoft.Phone.Shell
 {
-    public interface IApplicationBarMenuItem
-    {
-        string Text { get; set; }
-
-        event EventHandler Click;
-    }
-
     public interface IApplicationBar
     {
         IList Buttons { get; }
@@ -20,11 +13,9 @@ namespace Microsoft.Phone.Shell
         IList MenuItems { get; }
     }
 
-    public class ApplicationBarMenuItem : IApplicationBarMenuItem
+    public class ApplicationBarMenuItem
     {
         public string Text { get; set; }
-
-        public bool IsEnabled { get; set; }
 
         public event EventHandler Click;
 
