@@ -159,15 +159,7 @@ namespace Tests
         {
             using (var phone = PhoneDevice.Start())
             {
-                File.WriteAllText(PhoneDevice.HostPath(phone.PhoneRoot, PhoneDevice.Store + "\\work\\apply.xml"),
-                    "<wap-provisioningdoc><characteristic type=\"Registry\"><characteristic type=\"HKLM\\Software\\Demo\">" +
-                    "<parm name=\"Max\" value=\"5\" datatype=\"integer\"/></characteristic></characteristic></wap-provisioningdoc>");
-                phone.OpenWork();
-                phone.Send("tap 2");
-                phone.Send("bar Provision.xml");
-                phone.Send("pivot 2");
-                phone.Send("bar Go To ...");
-                Assert.Contains("HKEY_LOCAL_MACHINE\\Software\\Demo\n1. [ ] Max", phone.Send("HKEY_LOCAL_MACHINE\\Software\\Demo").Replace("\r", ""));
+                Assert.Contains("HKEY_LOCAL_MACHINE\\Software\\Demo\n1. [ ] Max", phone.ProvisionAndOpen("Software\\Demo", "<parm name=\"Max\" value=\"5\" datatype=\"integer\"/>").Replace("\r", ""));
             }
         }
     }

@@ -85,15 +85,7 @@ namespace Tests
         {
             using (var phone = PhoneDevice.Start())
             {
-                File.WriteAllText(PhoneDevice.HostPath(phone.PhoneRoot, PhoneDevice.Store + "\\work\\bin.xml"),
-                    "<wap-provisioningdoc><characteristic type=\"Registry\"><characteristic type=\"HKLM\\Software\\Bin\">" +
-                    "<parm name=\"Blob\" value=\"AQID\" datatype=\"binary\"/></characteristic></characteristic></wap-provisioningdoc>");
-                phone.OpenWork();
-                phone.Send("tap 2");
-                phone.Send("bar Provision.xml");
-                phone.Send("pivot 2");
-                phone.Send("bar Go To ...");
-                phone.Send("HKEY_LOCAL_MACHINE\\Software\\Bin");
+                phone.ProvisionAndOpen("Software\\Bin", "<parm name=\"Blob\" value=\"AQID\" datatype=\"binary\"/>");
                 phone.Send("doubletap 1");
                 Assert.Contains("type: Binary", phone.Send("bar Value"));
                 Assert.Contains("value: [AQID]", phone.Send("show"));

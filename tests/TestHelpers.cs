@@ -99,6 +99,23 @@ namespace Tests
         }
 
         /// <summary>
+        /// Provisions one registry parm from an XML file in "work" through the explorer, then
+        /// opens the key on the registry pivot.
+        /// </summary>
+        public static string ProvisionAndOpen(this PhoneSession phone, string subKey, string parm)
+        {
+            File.WriteAllText(HostPath(phone.PhoneRoot, Store + "\\work\\apply.xml"),
+                "<wap-provisioningdoc><characteristic type=\"Registry\"><characteristic type=\"HKLM\\" + subKey + "\">" +
+                parm + "</characteristic></characteristic></wap-provisioningdoc>");
+            phone.OpenWork();
+            phone.Send("tap 2");
+            phone.Send("bar Provision.xml");
+            phone.Send("pivot 2");
+            phone.Send("bar Go To ...");
+            return phone.Send("HKEY_LOCAL_MACHINE\\" + subKey);
+        }
+
+        /// <summary>
         /// Opens the store's "work" folder through "Go To ...".
         /// </summary>
         public static string OpenWork(this PhoneSession phone)

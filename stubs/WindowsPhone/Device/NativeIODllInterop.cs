@@ -40,6 +40,16 @@ namespace Obtano.WP7.NativeAccess.ComWrapper.AllDevices.COM_NativeIO
             return values.Elements("value").FirstOrDefault(v => (string)v.Attribute("name") == valueName);
         }
 
+        private static XElement ExistingValue(XElement values, string valueName)
+        {
+            var element = FindValue(values, valueName);
+            if (element == null)
+            {
+                throw new KeyNotFoundException("The value '" + valueName + "' does not exist");
+            }
+            return element;
+        }
+
         /// <summary>
         /// Kinds: 0 DWord (int), 1 String, 2 Binary (byte[]), 3 MultiString (string[]).
         /// </summary>
@@ -72,11 +82,7 @@ namespace Obtano.WP7.NativeAccess.ComWrapper.AllDevices.COM_NativeIO
 
         public static object RegGetValue(int root, string subKey, string valueName)
         {
-            var element = FindValue(LoadValues(root, subKey), valueName);
-            if (element == null)
-            {
-                throw new KeyNotFoundException("The value '" + valueName + "' does not exist");
-            }
+            var element = ExistingValue(LoadValues(root, subKey), valueName);
             switch ((int)element.Attribute("kind"))
             {
                 case 0: return int.Parse(element.Value);
@@ -88,22 +94,14 @@ namespace Obtano.WP7.NativeAccess.ComWrapper.AllDevices.COM_NativeIO
 
         public static int RegGetValueKind(int root, string subKey, string valueName)
         {
-            var element = FindValue(LoadValues(root, subKey), valueName);
-            if (element == null)
-            {
-                throw new KeyNotFoundException("The value '" + valueName + "' does not exist");
-            }
+            var element = ExistingValue(LoadValues(root, subKey), valueName);
             return (int)element.Attribute("kind");
         }
 
         public static void RegDeleteValue(int root, string subKey, string valueName)
         {
             var values = LoadValues(root, subKey);
-            var element = FindValue(values, valueName);
-            if (element == null)
-            {
-                throw new KeyNotFoundException("The value '" + valueName + "' does not exist");
-            }
+            var element = ExistingValue(values, valueName);
             element.Remove();
             values.Save(Path.Combine(KeyFolder(root, subKey), ValuesFile));
         }

@@ -8,6 +8,8 @@ namespace WindowsPhone
 {
     public static class PhoneDevice
     {
+        private static string productId;
+
         /// <summary>
         /// Host folder of the device root; PHONE_ROOT must name an existing folder.
         /// </summary>
@@ -41,7 +43,10 @@ namespace WindowsPhone
         {
             get
             {
-                var productId = XDocument.Load("WMAppManifest.xml").Root.Element("App").Attribute("ProductID").Value;
+                if (productId == null)
+                {
+                    productId = XDocument.Load("WMAppManifest.xml").Root.Element("App").Attribute("ProductID").Value;
+                }
                 var store = ToHostPath("\\Applications\\Data\\" + productId + "\\Data\\IsolatedStore");
                 System.IO.Directory.CreateDirectory(store);
                 return store;
