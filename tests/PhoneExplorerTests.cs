@@ -138,7 +138,7 @@ namespace Tests
             using (var phone = PhoneDevice.Start())
             {
                 phone.OpenWork();
-                Assert.Contains("[message] The file '{0}' cannot be openedexecution of files is not allowed!", phone.Send("doubletap 2"));
+                Assert.Contains("[message] The file 'one.txt' cannot be opened execution of files is not allowed!", phone.Send("doubletap 2"));
                 phone.Send("ok");
                 Assert.Contains("[message] Please select a file/directory first.", phone.Send("bar Edit"));
                 phone.Send("ok");

@@ -137,7 +137,7 @@ namespace Obtano.Wp7.AdvancedExplorer
                     }
                     catch (Exception ex)
                     {
-                        MessageBox.Show(Obtano.Wp7.AdvancedExplorer.Resources.AppResources.CanNotOpenFile + ex.Message);
+                        MessageBox.Show(string.Format(Obtano.Wp7.AdvancedExplorer.Resources.AppResources.CanNotOpenFile, file.Name) + " " + ex.Message);
                     }
                 }
             }
