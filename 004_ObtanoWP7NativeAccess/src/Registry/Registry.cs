@@ -28,11 +28,13 @@ namespace Obtano.WP7.NativeAccess.Registry
         {
             RootKey root;
             string subKey;
-            Split(keyPath, out root, out subKey);
-            AccessManager<IRegistryAccess>.Instance.DeleteKey(root, subKey);
+            Access(keyPath, out root, out subKey).DeleteKey(root, subKey);
         }
 
-        internal static void Split(string keyPath, out RootKey root, out string subKey)
+        /// <summary>
+        /// Splits the key path into its root and subkey and gives the registered access.
+        /// </summary>
+        internal static IRegistryAccess Access(string keyPath, out RootKey root, out string subKey)
         {
             var parts = keyPath.Trim('\\').Split(new[] { '\\' }, 2);
             if (!Enum.TryParse("E_" + parts[0], out root) || parts[0].Length == 0)
@@ -40,6 +42,7 @@ namespace Obtano.WP7.NativeAccess.Registry
                 throw new ArgumentException("Unknown registry root: " + parts[0]);
             }
             subKey = parts.Length > 1 ? parts[1] : "";
+            return AccessManager<IRegistryAccess>.Instance;
         }
     }
 }

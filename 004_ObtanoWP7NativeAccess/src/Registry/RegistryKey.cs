@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Obtano.WP7.NativeAccess.Helper;
 
 namespace Obtano.WP7.NativeAccess.Registry
 {
@@ -45,8 +44,7 @@ namespace Obtano.WP7.NativeAccess.Registry
                 }
                 RootKey root;
                 string subKey;
-                Registry.Split(FullPath, out root, out subKey);
-                return AccessManager<IRegistryAccess>.Instance.GetSubKeyNames(root, subKey).Select(n => new RegistryKey(FullPath + "\\" + n));
+                return Registry.Access(FullPath, out root, out subKey).GetSubKeyNames(root, subKey).Select(n => new RegistryKey(FullPath + "\\" + n));
             }
         }
 
@@ -60,8 +58,7 @@ namespace Obtano.WP7.NativeAccess.Registry
                 }
                 RootKey root;
                 string subKey;
-                Registry.Split(FullPath, out root, out subKey);
-                return AccessManager<IRegistryAccess>.Instance.GetValuesNames(root, subKey).Select(n => new RegistryValue(FullPath + "\\" + n));
+                return Registry.Access(FullPath, out root, out subKey).GetValuesNames(root, subKey).Select(n => new RegistryValue(FullPath + "\\" + n));
             }
         }
     }

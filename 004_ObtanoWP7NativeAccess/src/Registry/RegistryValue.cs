@@ -1,5 +1,3 @@
-using Obtano.WP7.NativeAccess.Helper;
-
 namespace Obtano.WP7.NativeAccess.Registry
 {
     /// <summary>
@@ -31,7 +29,7 @@ namespace Obtano.WP7.NativeAccess.Registry
             {
                 RootKey root;
                 string subKey;
-                return Access(out root, out subKey).GetValueType(root, subKey, Name);
+                return Registry.Access(KeyPath, out root, out subKey).GetValueType(root, subKey, Name);
             }
         }
 
@@ -41,13 +39,13 @@ namespace Obtano.WP7.NativeAccess.Registry
             {
                 RootKey root;
                 string subKey;
-                return Access(out root, out subKey).GetValue(root, subKey, Name);
+                return Registry.Access(KeyPath, out root, out subKey).GetValue(root, subKey, Name);
             }
             set
             {
                 RootKey root;
                 string subKey;
-                var access = Access(out root, out subKey);
+                var access = Registry.Access(KeyPath, out root, out subKey);
                 if (value == null)
                 {
                     access.DeleteValue(root, subKey, Name);
@@ -57,12 +55,6 @@ namespace Obtano.WP7.NativeAccess.Registry
                     access.SetValue(root, subKey, Name, value, RegistryValueKind.Unknown);
                 }
             }
-        }
-
-        private IRegistryAccess Access(out RootKey root, out string subKey)
-        {
-            Registry.Split(KeyPath, out root, out subKey);
-            return AccessManager<IRegistryAccess>.Instance;
         }
     }
 }
