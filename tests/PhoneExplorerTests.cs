@@ -36,6 +36,14 @@ namespace Tests
                 var all = phone.Send("bar Filter");
                 Assert.DoesNotContain("filter:", all);
                 Assert.Contains("3. [ ] two.log", all);
+
+                // Coming back from a filtered registry clears the filter twice in a row.
+                phone.Send("pivot 2");
+                phone.Send("bar Search");
+                phone.Send("type registryFilter x");
+                var back = phone.Send("pivot 1");
+                Assert.DoesNotContain("[message]", back);
+                Assert.Contains("3. [ ] two.log", back);
             }
         }
 
@@ -138,8 +146,10 @@ namespace Tests
             using (var phone = PhoneDevice.Start())
             {
                 phone.OpenWork();
+                phone.Send("bar Info");
+                phone.Send("back");
                 Assert.Contains("[message] The file 'one.txt' cannot be opened execution of files is not allowed!", phone.Send("doubletap 2"));
-                phone.Send("ok");
+                Assert.DoesNotContain("[message]", phone.Send("ok"));
                 Assert.Contains("[message] Please select a file/directory first.", phone.Send("bar Edit"));
                 phone.Send("ok");
                 phone.Send("tap 1");

@@ -67,6 +67,7 @@ namespace Tests
                 phone.Send("bar Save");
                 var values = File.ReadAllText(Path.Combine(phone.PhoneRoot, "Registry", "HKEY_LOCAL_MACHINE", "Software", "Demo", ".values"));
                 Assert.Contains("<value name=\"Lines\" kind=\"3\">", values);
+                Assert.Contains("<s>a</s>", values);
                 Assert.Contains("<s>b</s>", values);
 
                 phone.Send("bar Delete Value");
@@ -86,7 +87,7 @@ namespace Tests
             using (var phone = PhoneDevice.Start())
             {
                 phone.ProvisionAndOpen("Software\\Bin", "<parm name=\"Blob\" value=\"AQID\" datatype=\"binary\"/>");
-                phone.Send("doubletap 1");
+                Assert.Contains("value: [AQID]", phone.Send("doubletap 1"));
                 Assert.Contains("type: Binary", phone.Send("bar Value"));
                 Assert.Contains("value: [AQID]", phone.Send("show"));
                 phone.Send("type value BAUG");

@@ -183,6 +183,7 @@ namespace FileExplorerService
             var session = fileSessions[handle];
             if (!session.IsValid)
             {
+                session.Close();
                 fileSessions.Remove(handle);
                 throw new ArgumentException("Outdated Session");
             }

@@ -74,9 +74,9 @@ namespace FileExplorerServiceHost
         /// <param name="obj">The Exception.</param>
         void _fileService_ErrorEvent(Exception obj)
         {
-            // Runs on whichever thread raised the error and blocks that thread until the box is
-            // dismissed; unlike the other handlers, it does not go through the dispatcher.
-            MessageBox.Show("Exception: " + obj);
+            // Queued to the dispatcher like the other handlers, so the box does not block the
+            // service thread that raised the error.
+            App.Current.Dispatcher.BeginInvoke(new Action(() => MessageBox.Show("Exception: " + obj)));
         }
 
         /// <summary>

@@ -12,7 +12,7 @@ namespace Obtano.Wp7.AdvancedExplorer
         {
             var lastIndex = values.Count - 1;
             var item = values[lastIndex];
-            values.Remove(item);
+            values.RemoveAt(lastIndex);
             var sortedIndex = FindSortedIndex(values, item, comparison);
             values.Insert(sortedIndex, item);
         }

@@ -113,7 +113,11 @@ namespace Obtano.Wp7.AdvancedExplorer
         {
             var element = sender as FrameworkElement;
             var gesture = GestureService.GetGestureListener(element);
+            // Loaded comes again each time the page is shown, so the handlers are removed before
+            // they are added, and each gesture runs them once.
+            gesture.Tap -= fileElement_Tap;
             gesture.Tap += fileElement_Tap;
+            gesture.DoubleTap -= fileElement_DoubleTap;
             gesture.DoubleTap += fileElement_DoubleTap;
         }
 
@@ -454,7 +458,9 @@ namespace Obtano.Wp7.AdvancedExplorer
         {
             var element = sender as FrameworkElement;
             var gesture = GestureService.GetGestureListener(element);
+            gesture.Tap -= registryElement_Tap;
             gesture.Tap += registryElement_Tap;
+            gesture.DoubleTap -= registryElement_DoubleTap;
             gesture.DoubleTap += registryElement_DoubleTap;
         }
 
@@ -549,7 +555,9 @@ namespace Obtano.Wp7.AdvancedExplorer
         {
             var element = sender as FrameworkElement;
             var gesture = GestureService.GetGestureListener(element);
+            gesture.Tap -= remoteElement_Tap;
             gesture.Tap += remoteElement_Tap;
+            gesture.DoubleTap -= remoteElement_DoubleTap;
             gesture.DoubleTap += remoteElement_DoubleTap;
         }
 

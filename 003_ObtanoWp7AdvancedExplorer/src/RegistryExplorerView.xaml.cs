@@ -64,8 +64,9 @@ namespace Obtano.Wp7.AdvancedExplorer
                         regValue.Value = Convert.FromBase64String(viewModel.Value);
                         break;
                     case Obtano.WP7.NativeAccess.Registry.RegistryValueKind.MultiString:
-                        // Each line of the text becomes one string of the multi-string value.
-                        regValue.Value = viewModel.Value.Split('\n');
+                        // Each line of the text becomes one string of the multi-string value; the
+                        // text box ends its lines with "\r", the loaded value with "\n".
+                        regValue.Value = viewModel.Value.Split(new[] { "\r\n", "\r", "\n" }, StringSplitOptions.None);
                         break;
                     default:
                         throw new ArgumentOutOfRangeException();

@@ -270,10 +270,15 @@ namespace WindowsPhone
             }
         }
 
+        /// <summary>
+        /// Each showing raises Loaded again on the elements the page already holds, as the phone
+        /// does when a page comes back; elements made by the refresh get theirs when made.
+        /// </summary>
         internal static void PageShown(PhoneApplicationPage page)
         {
+            var held = Descendants(page).ToList();
             Refresh(page);
-            page.RaiseLoaded();
+            held.ForEach(e => e.RaiseLoaded());
             Refresh(page);
             foreach (var pivot in Visible(page).OfType<Pivot>().Where(p => p.SelectedIndex < 0 && p.Items.Count > 0))
             {

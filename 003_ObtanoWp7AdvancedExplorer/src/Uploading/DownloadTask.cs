@@ -105,12 +105,22 @@ namespace Obtano.Wp7.AdvancedExplorer.Uploading
 
         private bool ErrorOccured(AsyncCompletedEventArgs e)
         {
+            // A reply that comes after the task has ended (by a timeout, an error or End) is
+            // dropped, so the task reports its end only once.
+            if (isFinished)
+            {
+                return true;
+            }
             if (e.Error != null)
             {
                 if (timer != null)
                 {
                     timer.Dispose();
                     timer = null;
+                }
+                if (client != null)
+                {
+                    client.Abort();
                 }
                 InvokeError(new TaskErrorEventArgs(e.Error));
                 return true;
@@ -151,6 +161,7 @@ namespace Obtano.Wp7.AdvancedExplorer.Uploading
             }
             client.EndCompleted -= client_EndCompleted;
             InvokeFinished(new TaskFinishedEventArgs(null));
+            client.CloseAsync();
         }
 
         public bool IsStarted

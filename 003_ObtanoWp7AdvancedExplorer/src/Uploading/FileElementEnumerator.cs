@@ -17,6 +17,7 @@ namespace Obtano.Wp7.AdvancedExplorer.Uploading
         
         private bool isStarted;
         private bool isFinished;
+        private bool isDisposed;
         
         private FileElement current;
         private Queue<FileElement> elements = new Queue<FileElement>();
@@ -35,7 +36,8 @@ namespace Obtano.Wp7.AdvancedExplorer.Uploading
 
         public void Dispose()
         {
-            client = null;
+            // A page still on its way ends the enumeration and closes the client when it comes.
+            isDisposed = true;
         }
 
         public bool MoveNext()
@@ -87,6 +89,10 @@ namespace Obtano.Wp7.AdvancedExplorer.Uploading
                 isStarted = true;
             }
             client.StartEnumerationCompleted -= client_StartEnumerationCompleted;
+            if (e.Error != null)
+            {
+                return;
+            }
             client.GetNextCompleted += client_GetNextCompleted;
             client.GetNextAsync(handle);
         }
@@ -109,7 +115,7 @@ namespace Obtano.Wp7.AdvancedExplorer.Uploading
                 }
             }
 
-            if (e.Result.IsMore)
+            if (e.Result.IsMore && !isDisposed)
             {
                 client.GetNextAsync(handle);
                 return;

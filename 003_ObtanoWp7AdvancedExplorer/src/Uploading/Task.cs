@@ -145,6 +145,7 @@ namespace Obtano.Wp7.AdvancedExplorer.Uploading
         public override void DoTask()
         {
             workItem();
+            InvokeFinished(new TaskFinishedEventArgs(null));
         }
     }
 }

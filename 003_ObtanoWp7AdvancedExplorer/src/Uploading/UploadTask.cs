@@ -119,12 +119,22 @@ namespace Obtano.Wp7.AdvancedExplorer.Uploading
         /// </summary>
         private bool ErrorOccured(AsyncCompletedEventArgs e)
         {
+            // A reply that comes after the task has ended (by a timeout, an error or End) is
+            // dropped, so the task reports its end only once.
+            if (isFinished)
+            {
+                return true;
+            }
             if (e.Error != null)
             {
                 if (timer != null)
                 {
                     timer.Dispose();
                     timer = null;
+                }
+                if (client != null)
+                {
+                    client.Abort();
                 }
                 InvokeError(new TaskErrorEventArgs(e.Error));
                 return true;
@@ -169,8 +179,8 @@ namespace Obtano.Wp7.AdvancedExplorer.Uploading
             {
                 return;
             }
-            // Completion is reported before Close is requested, and a failed Close afterwards
-            // reaches Error.
+            // Completion is reported before Close is requested, so a failed Close afterwards is
+            // not reported.
             InvokeFinished(new TaskFinishedEventArgs(null));
             // close the connection
             if (client != null)

@@ -154,11 +154,13 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels
                 }
                 lock (workingSync)
                 {
-                    // The worker clears isListing in its finally block before releasing the lock,
-                    // so it is false once the lock is taken here.
+                    // The worker clears isListing in its finally block before releasing the lock.
+                    // Still set here, it belongs to a queued worker that has not taken the lock
+                    // yet; that worker reads the folder and filter when it runs and lists them.
                     if (isListing)
                     {
-                        throw new InvalidOperationException("Should not happen...");
+                        stopListing = false;
+                        return;
                     }
                     isListing = true;
 

@@ -219,8 +219,10 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels
 
                         try
                         {
-                            currentWork.Start();
+                            // Set before Start, so a task that ends during Start leaves it
+                            // cleared by its handler.
                             isWorking = true;
+                            currentWork.Start();
                             dispatcher.BeginInvoke(() => NotifyPropertyChanged("IsWorking"));
                         }
                         catch (ThreadAbortException)
@@ -236,6 +238,7 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels
                             lock (workingSync)
                             {
                                 currentWork = null;
+                                isWorking = false;
                             }
                             // Access or IO failures while starting drop that task, and the loop
                             // moves on to the next one.
@@ -246,6 +249,7 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels
                             lock (workingSync)
                             {
                                 currentWork = null;
+                                isWorking = false;
                             }
                             Console.WriteLine(Obtano.Wp7.AdvancedExplorer.Resources.AppResources.MainViewModel_DoUploadWork_Ignore_Error + e.Message);
                         }
@@ -254,6 +258,7 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels
                             lock (workingSync)
                             {
                                 currentWork = null;
+                                isWorking = false;
                             }
                             // Any other exception is rethrown on the UI thread, while this loop
                             // keeps running.

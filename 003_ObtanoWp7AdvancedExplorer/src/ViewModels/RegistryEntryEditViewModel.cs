@@ -37,7 +37,7 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels
                     // keeps its defaults.
                     try
                     {
-                        Value = currentValueEditing.Value.ToString();
+                        ValueObject = currentValueEditing.Value;
                     }
                     catch (NotSupportedException)
                     {

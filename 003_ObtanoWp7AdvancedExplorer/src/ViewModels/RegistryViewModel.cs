@@ -96,14 +96,14 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels {
             }
             try {
                 lock (workItem) {
-                    // Once the lock is held, any earlier search has already cleared isWorking.
-                    // Finding it set here breaks that rule.
-                    if (isWorking) {
-                        throw new InvalidOperationException("Should not happen!");
-                    }
+                    // Once the lock is held, any running search has already cleared isWorking.
+                    // Still set here, it belongs to a queued search that has not started; that
+                    // search gives up when it starts (see SearchRegistry).
                     stopWorking = false;
                     isWorking = true;
-                    RegistryEntries.Clear();
+                    // Posted like the additions of a search, so additions an earlier search
+                    // has already posted run before the Clear and do not stay in the new list.
+                    mainViewModel.Invoke(() => RegistryEntries.Clear());
 
                     // The filter is copied into a local so the queued search uses the value from
                     // this refresh.
@@ -119,11 +119,13 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels {
                     }
                     try {
                         foreach (var key in CurrentRegistryKey.Keys) {
-                            RegistryEntries.Add(new RegistryEntryViewModel(key));
+                            var k = key;
+                            mainViewModel.Invoke(() => RegistryEntries.Add(new RegistryEntryViewModel(k)));
                         }
 
                         foreach (var key in CurrentRegistryKey.Values) {
-                            RegistryEntries.Add(new RegistryEntryViewModel(key));
+                            var name = key;
+                            mainViewModel.Invoke(() => RegistryEntries.Add(new RegistryEntryViewModel(name)));
                         }
                     } finally {
                         isWorking = false;
@@ -189,6 +191,11 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels {
         /// </summary>
         private void SearchRegistry(RegistryKey registryKey, string filter) {
             lock (workItem) {
+                // A later refresh has overtaken this search: it listed the key itself, which
+                // cleared isWorking, or it queued a search for another filter.
+                if (!isWorking || filter != mainViewModel.CurrentFilter) {
+                    return;
+                }
                 isWorking = true;
                 try {
                     SearchRegistryPrivate(registryKey, filter);

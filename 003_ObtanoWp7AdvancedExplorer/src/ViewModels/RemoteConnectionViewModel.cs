@@ -75,7 +75,8 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels
         {
             if (isListing)
             {
-                stopListing = false;
+                // Asks the running listing to stop before its next entry.
+                stopListing = true;
             }
             // The lock makes listings run one after another, so two enumerations never add into
             // FileEntries at the same time.
@@ -86,10 +87,14 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels
                     throw new InvalidOperationException ("Should not happen!");
                 }
                 isListing = true;
+                // Reset only once the previous listing has stopped, so this one runs in full.
+                stopListing = false;
+                // The path is read once, so the entries are tagged with the folder they come from.
+                var path = CurrentPath;
                 mainView.Invoke(() => { NotifyPropertyChanged("IsListing");  FileEntries.Clear();});
                 try
                 {
-                    foreach (var e in ServiceConnection.EnumerateEntries(CurrentPath))
+                    foreach (var e in ServiceConnection.EnumerateEntries(path))
                     {
                         if (stopListing)
                         {
@@ -98,7 +103,7 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels
                         }
                         // A fresh local on each pass gives every queued lambda its own entry. In
                         // C# 4 all iterations share the foreach variable.
-                        var remoteView = new RemoteFileEntryViewModel(CurrentPath, e);
+                        var remoteView = new RemoteFileEntryViewModel(path, e);
                         mainView.Invoke(() => FileEntries.Add(remoteView));
                     }
                 }

@@ -104,10 +104,13 @@ namespace System.Windows.Controls
     {
         private string text = "";
 
+        /// <summary>
+        /// Line breaks are kept as "\r", as the phone's text box keeps them.
+        /// </summary>
         public string Text
         {
             get { return text; }
-            set { text = value ?? ""; }
+            set { text = (value ?? "").Replace("\r\n", "\r").Replace('\n', '\r'); }
         }
 
         public bool AcceptsReturn { get; set; }
