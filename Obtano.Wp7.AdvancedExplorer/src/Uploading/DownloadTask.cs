@@ -63,8 +63,7 @@ namespace Obtano.Wp7.AdvancedExplorer.Uploading
                     var clientLocal = client;
                     var thread = new Thread(() => clientLocal.Abort());
                     thread.Start();
-                    if (!thread.Join(1000))
-                    {}
+                    thread.Join(1000);
 
                     client = null;
                 }
@@ -100,7 +99,7 @@ namespace Obtano.Wp7.AdvancedExplorer.Uploading
             }
             // The timer is pushed back only after a read reply; the Start reply does not push it
             // back.
-            ReadFileJunk(e.Result);
+            ReadFileChunk(e.Result);
         }
 
         private bool ErrorOccured(AsyncCompletedEventArgs e)
@@ -128,7 +127,7 @@ namespace Obtano.Wp7.AdvancedExplorer.Uploading
             return false;
         }
 
-        private void ReadFileJunk(byte[] received)
+        private void ReadFileChunk(byte[] received)
         {
             // An empty reply ends the transfer; any non-empty one is written and the next chunk is
             // requested.

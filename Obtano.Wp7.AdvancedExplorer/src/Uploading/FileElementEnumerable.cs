@@ -16,8 +16,8 @@ namespace Obtano.Wp7.AdvancedExplorer.Uploading
         {
             // Reads the configured server on every call, so each enumeration gets its own client
             // and picks up any server change made since the last one.
-            var e = new EndpointAddress(Settings.Current.RemoteServer.ToString());
-            var client = new FileExchangeServiceClient("BasicHttpBinding_IFileExchangeService", e);
+            var address = new EndpointAddress(Settings.Current.RemoteServer);
+            var client = new FileExchangeServiceClient("BasicHttpBinding_IFileExchangeService", address);
             return new FileElementEnumerator(currentPath, client);
         }
 

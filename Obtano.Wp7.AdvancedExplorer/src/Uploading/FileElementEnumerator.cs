@@ -25,9 +25,9 @@ namespace Obtano.Wp7.AdvancedExplorer.Uploading
         private object workingSync = new object();
         private Guid handle;
 
-        public FileElementEnumerator(string address, FileExchangeServiceClient client)
+        public FileElementEnumerator(string path, FileExchangeServiceClient client)
         {
-            path = address;
+            this.path = path;
             this.client = client;
             this.client.StartEnumerationCompleted += client_StartEnumerationCompleted;
             // The enumeration starts on construction, before the first MoveNext.
@@ -58,8 +58,7 @@ namespace Obtano.Wp7.AdvancedExplorer.Uploading
                         // still queued.
                         throw error;
                     }
-                    var count = elements.Count;
-                    if (count > 0)
+                    if (elements.Count > 0)
                     {
                         current = elements.Dequeue();
                         return true;

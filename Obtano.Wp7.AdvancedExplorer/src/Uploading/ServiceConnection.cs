@@ -34,17 +34,14 @@ namespace Obtano.Wp7.AdvancedExplorer.Uploading
         /// </summary>
         public static FileExchangeServiceClient GetClient()
         {
-            var address = new EndpointAddress(Settings.Current.RemoteServer.ToString());
+            var address = new EndpointAddress(Settings.Current.RemoteServer);
             var client = new FileExchangeServiceClient("BasicHttpBinding_IFileExchangeService", address);
             return client;
         }
 
         public static IEnumerable<FileElement> EnumerateEntries(string currentPath)
         {
-            var address = new EndpointAddress(Settings.Current.RemoteServer.ToString());
-            // The address built above is not passed on to the enumerable.
-            var client = new FileElementEnumerable(currentPath);
-            return client;
+            return new FileElementEnumerable(currentPath);
         }
     }
 }

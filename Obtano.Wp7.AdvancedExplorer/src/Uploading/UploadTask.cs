@@ -110,7 +110,7 @@ namespace Obtano.Wp7.AdvancedExplorer.Uploading
             // The handle returned by Start names this upload in every later SendData and End call.
             handle = e.Result;
             client.SendDataCompleted += client_SendDataCompleted;
-            SendFileJunk();
+            SendFileChunk();
         }
 
         /// <summary>
@@ -149,14 +149,14 @@ namespace Obtano.Wp7.AdvancedExplorer.Uploading
             {
                 return;
             }
-            SendFileJunk();
+            SendFileChunk();
         }
 
         /// <summary>
         /// A read of 0 bytes means the stream is used up, so the upload is ended. A 30 KB file with
         /// 12 KB chunks sends 12, 12 and 6 KB, then calls End.
         /// </summary>
-        void SendFileJunk()
+        void SendFileChunk()
         {
             int length = stream.Read(buffer, 0, buffer.Length);
             if (length > 0)
