@@ -272,9 +272,8 @@ namespace Obtano.Wp7.AdvancedExplorer
             var selected = App.ViewModel.ExplorerView.FileEntries.Where((model) => model.IsSelected);
             foreach (FileEntryViewModel file in selected)
             {
-                var selectedFile = file;
-                bool removeFromList = false;
-                var dir = selectedFile.Element as DirectoryInfo;
+                bool deleteFailed = false;
+                var dir = file.Element as DirectoryInfo;
                 if (dir != null)
                 {
                     try
@@ -286,30 +285,29 @@ namespace Obtano.Wp7.AdvancedExplorer
                         MessageBox.Show(String.Format(Obtano.Wp7.AdvancedExplorer.Resources.AppResources.ErrorDeleteDirectory, exc.Message), Obtano.Wp7.AdvancedExplorer.Resources.AppResources.Error, MessageBoxButton.OK);
                         // A failed delete sets this flag, which keeps the entry out of deleteList.
                         // The item stays visible while the error message is shown.
-                        removeFromList = true;
+                        deleteFailed = true;
                     }
                 }
                 else
                 {
                     try
                     {
-                        selectedFile.Element.Delete();
+                        file.Element.Delete();
                     }
                     catch (Exception exc)
                     {
                         MessageBox.Show(String.Format(Obtano.Wp7.AdvancedExplorer.Resources.AppResources.ErrorDeleteFile, exc.Message), Obtano.Wp7.AdvancedExplorer.Resources.AppResources.Error, MessageBoxButton.OK);
-                        removeFromList = true;
+                        deleteFailed = true;
                     }
                 }
                 // Remove file from list
-                if (!removeFromList)
-                    deleteList.Add(selectedFile);
+                if (!deleteFailed)
+                    deleteList.Add(file);
             }
             // Only entries whose delete did not throw reach this loop.
             foreach (var file in deleteList)
             {
-                var selectedFile = file;
-                App.ViewModel.ExplorerView.FileEntries.Remove(selectedFile);
+                App.ViewModel.ExplorerView.FileEntries.Remove(file);
             }
 
         }
@@ -508,7 +506,7 @@ namespace Obtano.Wp7.AdvancedExplorer
             // At the top key, Parent is null and the view stays where it is.
             if (parent != null)
             {
-                model.CurrentRegistryKey = model.CurrentRegistryKey.Parent;
+                model.CurrentRegistryKey = parent;
             }
         }
 

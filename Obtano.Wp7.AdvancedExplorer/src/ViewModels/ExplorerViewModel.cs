@@ -217,23 +217,23 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels
                         {
                             // Declared inside the loop so each posted lambda captures its own
                             // entry.
-                            var elem1 = new FileEntryViewModel(entry);
+                            var model = new FileEntryViewModel(entry);
                             mainViewModel.Invoke(() =>
                             {
-                                FileEntries.Add(elem1);
+                                FileEntries.Add(model);
                                 // Keeps the list sorted as entries arrive: directories before
                                 // files, then by name using culture-sensitive string comparison.
                                 // For example, adding file "a" to [dir "z"] gives [dir "z", file
                                 // "a"].
                                 FileEntries.SortOne((x, y) =>
                                 {
-                                    var xc = x.Element is DirectoryInfo;
-                                    var yc = y.Element is DirectoryInfo;
-                                    if (xc && !yc)
+                                    var xIsDirectory = x.Element is DirectoryInfo;
+                                    var yIsDirectory = y.Element is DirectoryInfo;
+                                    if (xIsDirectory && !yIsDirectory)
                                     {
                                         return -1;
                                     }
-                                    if (!xc && yc)
+                                    if (!xIsDirectory && yIsDirectory)
                                     {
                                         return 1;
                                     }
@@ -286,7 +286,7 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels
                 }
                 catch (UnauthorizedAccessException e)
                 {
-                    Logger.Instance.WriteLine("Ignoring Task due Access Restriction: " + e, new string[] { });
+                    Logger.Instance.WriteLine("Ignoring Task due Access Restriction: " + e);
                     return;
                 }
                 if (exists)
@@ -310,17 +310,17 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels
         /// Deletes depth-first (subfolders, then files, then the folder itself), because
         /// IsolatedStorageFile.DeleteDirectory requires an empty directory.
         /// </summary>
-        private void DeleteIsolatedDirectory(IsolatedStorageFile f, string tempfiles)
+        private void DeleteIsolatedDirectory(IsolatedStorageFile storage, string path)
         {
-            foreach (var dir in f.GetDirectoryNames(tempfiles + "\\*"))
+            foreach (var dir in storage.GetDirectoryNames(path + "\\*"))
             {
-                DeleteIsolatedDirectory(f, tempfiles + "\\" + dir);
+                DeleteIsolatedDirectory(storage, path + "\\" + dir);
             }
-            foreach (var file in f.GetFileNames(tempfiles + "\\*"))
+            foreach (var file in storage.GetFileNames(path + "\\*"))
             {
-                f.DeleteFile(tempfiles + "\\" + file);
+                storage.DeleteFile(path + "\\" + file);
             }
-            f.DeleteDirectory(tempfiles);
+            storage.DeleteDirectory(path);
         }
 
     }

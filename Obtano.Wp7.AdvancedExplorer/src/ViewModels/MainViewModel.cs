@@ -58,8 +58,7 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels
             }
             set
             {
-                var oldVal = isFiltering;
-                if (oldVal != value)
+                if (isFiltering != value)
                 {
                     isFiltering = value;
                     // Turning filtering off clears the filter, which triggers a reload in the

@@ -108,10 +108,10 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels
 		public event PropertyChangedEventHandler PropertyChanged;
         public void NotifyPropertyChanged(string propertyName)
         {
-            var property = PropertyChanged;
-            if (property != null)
+            var handler = PropertyChanged;
+            if (handler != null)
             {
-                property(this, new PropertyChangedEventArgs(propertyName));
+                handler(this, new PropertyChangedEventArgs(propertyName));
             }
         }
     }

@@ -13,7 +13,7 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels {
     /// </summary>
     public class RegistryViewModel : INotifyPropertyChanged, IPivotView {
         private readonly MainViewModel mainViewModel;
-        private readonly object workItem = new object();
+        private readonly object workingSync = new object();
 
         public RegistryViewModel(MainViewModel mainViewModel) {
             this.mainViewModel = mainViewModel;
@@ -32,13 +32,13 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels {
         }
 
         #region RegistryEntries
-        private ObservableCollection<RegistryEntryViewModel> registyEnties;
+        private ObservableCollection<RegistryEntryViewModel> registryEntries;
         public ObservableCollection<RegistryEntryViewModel> RegistryEntries {
             get {
-                return registyEnties;
+                return registryEntries;
             }
             private set {
-                registyEnties = value;
+                registryEntries = value;
             }
         }
 
@@ -91,11 +91,11 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels {
             }
             if (isWorking) {
                 // Asks a running search to stop. The search checks this flag after each entry,
-                // then releases workItem, which the lock below waits for.
+                // then releases workingSync, which the lock below waits for.
                 stopWorking = true;
             }
             try {
-                lock (workItem) {
+                lock (workingSync) {
                     // Once the lock is held, any running search has already cleared isWorking.
                     // Still set here, it belongs to a queued search that has not started; that
                     // search gives up when it starts (see SearchRegistry).
@@ -111,8 +111,8 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels {
 
                     if (mainViewModel.IsFiltering && !string.IsNullOrEmpty(filter)) {
 
-                        // The search takes workItem itself, so it starts only after this method
-                        // leaves the lock. isWorking stays true until the search ends.
+                        // The search takes workingSync itself, so it starts only after this
+                        // method leaves the lock. isWorking stays true until the search ends.
                         ThreadPool.QueueUserWorkItem(state => SearchRegistry(CurrentRegistryKey, filter));
 
                         return;
@@ -123,9 +123,9 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels {
                             mainViewModel.Invoke(() => RegistryEntries.Add(new RegistryEntryViewModel(k)));
                         }
 
-                        foreach (var key in CurrentRegistryKey.Values) {
-                            var name = key;
-                            mainViewModel.Invoke(() => RegistryEntries.Add(new RegistryEntryViewModel(name)));
+                        foreach (var entry in CurrentRegistryKey.Values) {
+                            var value = entry;
+                            mainViewModel.Invoke(() => RegistryEntries.Add(new RegistryEntryViewModel(value)));
                         }
                     } finally {
                         isWorking = false;
@@ -148,12 +148,12 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels {
         private void SearchRegistryPrivate(RegistryKey registryKey, string filter) {
 
             try {
-                foreach (var key in registryKey.Values) {
-                    if (key.Name.Contains(filter)) {
+                foreach (var entry in registryKey.Values) {
+                    if (entry.Name.Contains(filter)) {
                         // Copied so each lambda captures its own entry. In C# 4 the foreach
                         // variable is shared across iterations.
-                        var name = key;
-                        mainViewModel.Invoke(() => RegistryEntries.Add(new RegistryEntryViewModel(name)));
+                        var value = entry;
+                        mainViewModel.Invoke(() => RegistryEntries.Add(new RegistryEntryViewModel(value)));
                     }
                     if (stopWorking) {
                         isWorking = false;
@@ -186,11 +186,11 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels {
             
         }
         /// <summary>
-        /// Holds workItem for the whole search, so a new refresh blocks until the search returns or
-        /// stops.
+        /// Holds workingSync for the whole search, so a new refresh blocks until the search returns
+        /// or stops.
         /// </summary>
         private void SearchRegistry(RegistryKey registryKey, string filter) {
-            lock (workItem) {
+            lock (workingSync) {
                 // A later refresh has overtaken this search: it listed the key itself, which
                 // cleared isWorking, or it queued a search for another filter.
                 if (!isWorking || filter != mainViewModel.CurrentFilter) {

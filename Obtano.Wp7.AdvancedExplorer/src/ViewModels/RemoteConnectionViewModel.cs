@@ -12,11 +12,11 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels
 {
     /// <summary>
     /// Backs the "remote" pivot page. Listing runs on a pool thread, and the bound collection is
-    /// only changed through mainView.Invoke.
+    /// only changed through mainViewModel.Invoke.
     /// </summary>
     public class RemoteConnectionViewModel : IPivotView
     {
-        readonly MainViewModel mainView;
+        readonly MainViewModel mainViewModel;
         string currentPath;
 
         public string Header { get { return "remote"; } }
@@ -50,10 +50,10 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels
             private set { fileEntries = value; }
         }
 
-        public RemoteConnectionViewModel(MainViewModel mainView)
+        public RemoteConnectionViewModel(MainViewModel mainViewModel)
         {
             FileEntries = new ObservableCollection<RemoteFileEntryViewModel>();
-            this.mainView = mainView;
+            this.mainViewModel = mainViewModel;
             currentPath = "";
         }
 
@@ -91,7 +91,7 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels
                 stopListing = false;
                 // The path is read once, so the entries are tagged with the folder they come from.
                 var path = CurrentPath;
-                mainView.Invoke(() => { NotifyPropertyChanged("IsListing");  FileEntries.Clear();});
+                mainViewModel.Invoke(() => { NotifyPropertyChanged("IsListing");  FileEntries.Clear();});
                 try
                 {
                     foreach (var e in ServiceConnection.EnumerateEntries(path))
@@ -104,14 +104,14 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels
                         // A fresh local on each pass gives every queued lambda its own entry. In
                         // C# 4 all iterations share the foreach variable.
                         var remoteView = new RemoteFileEntryViewModel(path, e);
-                        mainView.Invoke(() => FileEntries.Add(remoteView));
+                        mainViewModel.Invoke(() => FileEntries.Add(remoteView));
                     }
                 }
                 catch (System.ServiceModel.EndpointNotFoundException)
                 {
                     // An unreachable service shows up as one entry holding the message. IsFile is
                     // true so the row gets a file icon rather than the folder icon.
-                    mainView.Invoke(() =>
+                    mainViewModel.Invoke(() =>
                         {
                             FileEntries.Clear();
                             FileEntries.Add(new RemoteFileEntryViewModel("", 
@@ -120,7 +120,7 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels
                 }
                 catch (Exception e)
                 {
-                    mainView.Invoke(() => MessageBox.Show(string.Format("{0}{1}", AppResources.Error2, e), AppResources.Error, MessageBoxButton.OK));
+                    mainViewModel.Invoke(() => MessageBox.Show(string.Format("{0}{1}", AppResources.Error2, e), AppResources.Error, MessageBoxButton.OK));
                 }
                 finally
                 {
@@ -129,7 +129,7 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels
                     isListing = false;
                 }
             }
-            mainView.Invoke(() => { NotifyPropertyChanged("IsListing");});
+            mainViewModel.Invoke(() => { NotifyPropertyChanged("IsListing");});
         }
 
 
@@ -166,7 +166,7 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels
                 targetDir.Create();
                 // The file is opened only when the task runs, and FileMode.Create overwrites an
                 // existing file.
-                mainView.AddTasks(Uploading.ServiceConnection.DownloadTask(() => File.Open(targetDir.FullName + "\\" + element.Name,
+                mainViewModel.AddTasks(Uploading.ServiceConnection.DownloadTask(() => File.Open(targetDir.FullName + "\\" + element.Name,
                                                                             System.IO.FileMode.Create, System.IO.FileAccess.Write), myPath));
                 return;
             }
@@ -181,7 +181,7 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels
             {
                 // If a folder cannot be listed, the rest of that folder is skipped. Its siblings
                 // further up still get queued.
-                mainView.Invoke(() => MessageBox.Show(string.Format("{0}{1}", AppResources.Error2, e), AppResources.Error, MessageBoxButton.OK));
+                mainViewModel.Invoke(() => MessageBox.Show(string.Format("{0}{1}", AppResources.Error2, e), AppResources.Error, MessageBoxButton.OK));
             }
         }
 
