@@ -3,7 +3,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Settings, back key, info page and lifecycle (P15 to P18) from the shell.
+    /// Settings, back key, info page and lifecycle from the shell.
     /// </summary>
     public class PhoneAppTests
     {

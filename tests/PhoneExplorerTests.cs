@@ -4,7 +4,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The explorer pivot's jobs (P2 to P9) from the shell.
+    /// The explorer pivot from the shell.
     /// </summary>
     public class PhoneExplorerTests
     {

@@ -4,7 +4,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The registry pivot and the registry edit page (P13, P14) from the shell.
+    /// The registry pivot and the registry edit page from the shell.
     /// </summary>
     public class PhoneRegistryTests
     {

@@ -9,8 +9,8 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The remote jobs (P10 to P12): the app on the stand-in against the service hosted on
-    /// loopback at a free port that the app's settings point to.
+    /// Send, the remote pivot and save remote: the app on the stand-in against the service
+    /// hosted on loopback at a free port that the app's settings point to.
     /// </summary>
     public class PhoneRemoteTests : IDisposable
     {

@@ -10,7 +10,8 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Jobs S2 to S5: the service hosted on loopback and called over basicHttpBinding.
+    /// Receiving, sending and listing files, and the refusals: the service hosted on loopback
+    /// and called over basicHttpBinding.
     /// </summary>
     public class ServiceTests : IDisposable
     {
