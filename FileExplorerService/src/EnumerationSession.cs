@@ -28,9 +28,9 @@ namespace FileExplorerService
                     return new FileElements() { Content = content, IsMore = false };
                 }
 
-                var path = enumerator.Current;
-                bool isFile = File.Exists(path);
-                content.Add(new FileElement() { IsFile = isFile, Name = Path.GetFileName(path) });
+                var entry = enumerator.Current;
+                bool isFile = File.Exists(entry);
+                content.Add(new FileElement() { IsFile = isFile, Name = Path.GetFileName(entry) });
             }
 
             return new FileElements() { Content = content, IsMore = true };

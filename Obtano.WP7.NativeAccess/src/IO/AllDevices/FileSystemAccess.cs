@@ -40,9 +40,9 @@ namespace Obtano.WP7.NativeAccess.IO.AllDevices
             // Creating the folder each time keeps it present; the call does not fail if the folder
             // already exists.
             storage.CreateDirectory(TMP_DIR);
-            var writeFile = PathInfo.ToGeneral(TMP_DIR);
+            var tempDir = PathInfo.ToGeneral(TMP_DIR);
             var fileName = Path.GetFileName(path);
-            var combined = Path.Combine(writeFile, fileName);
+            var combined = Path.Combine(tempDir, fileName);
             // Only the file name is kept, so two targets with the same name share one staging
             // file.
             var isolatedCombined = Path.Combine(TMP_DIR, fileName);
@@ -54,11 +54,10 @@ namespace Obtano.WP7.NativeAccess.IO.AllDevices
             }
             else
             {
-                var user = IsolatedStorageFile.GetUserStoreForApplication();
                 // A stale staging copy from an earlier call is removed, so a new file starts
                 // empty.
-                if (user.FileExists(isolatedCombined))
-                    user.DeleteFile(isolatedCombined);
+                if (storage.FileExists(isolatedCombined))
+                    storage.DeleteFile(isolatedCombined);
             }
             var stream = storage.OpenFile(isolatedCombined, mode, access);
 

@@ -236,8 +236,8 @@ namespace Obtano.WP7.NativeAccess.IO.AllDevices
             {
                 storage.DeleteFile(isolated + file);
             }
-            allFiles = storage.GetDirectoryNames(all);
-            foreach (var dir in allFiles)
+            var allDirectories = storage.GetDirectoryNames(all);
+            foreach (var dir in allDirectories)
             {
                 DeleteDirectoryRecursive(isolated + dir);
             }
