@@ -79,17 +79,13 @@ namespace Obtano.Wp7.AdvancedExplorer.Uploading
 
         private void client_CloseCompleted(object sender, AsyncCompletedEventArgs e)
         {
+            // ErrorOccured drops the reply when End has already raised Finished, so Close does not
+            // report completion twice.
             if (ErrorOccured(e))
             {
                 return;
             }
-
-            // Finished is raised here only if End did not already raise it, so Close does not
-            // report completion twice.
-            if (!isFinished)
-            {
-                InvokeFinished(new TaskFinishedEventArgs(null));
-            }
+            InvokeFinished(new TaskFinishedEventArgs(null));
         }
 
         private void RefreshTimer()

@@ -196,7 +196,6 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels {
                 if (!isWorking || filter != mainViewModel.CurrentFilter) {
                     return;
                 }
-                isWorking = true;
                 try {
                     SearchRegistryPrivate(registryKey, filter);
                 } finally {
