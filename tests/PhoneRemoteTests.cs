@@ -138,5 +138,22 @@ namespace Tests
                 Assert.False(File.Exists(Path.Combine(work, "...")));
             }
         }
+
+        [Fact]
+        public void PastingASavedRemoteFileOutsideTheStoreShowsTheRefusalAndGoesOn()
+        {
+            using (var phone = StartPointedAtService())
+            {
+                phone.Send("tap " + Row(phone.Send("bar Refresh"), "f12.txt"));
+                phone.Send("bar Save");
+                phone.Send("pivot 1");
+                Assert.Contains("Error !System.UnauthorizedAccessException", phone.Send("bar Paste"));
+                phone.Send("ok");
+                phone.OpenWork();
+                phone.Send("bar Paste");
+                WaitForFile(PhoneDevice.HostPath(phone.PhoneRoot, PhoneDevice.Store + "\\work\\f12.txt"), "file 12");
+                Assert.False(File.Exists(Path.Combine(phone.PhoneRoot, "f12.txt")));
+            }
+        }
     }
 }

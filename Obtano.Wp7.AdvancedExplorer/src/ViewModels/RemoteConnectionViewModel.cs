@@ -159,19 +159,19 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels
             // The root path is "", so entry "Docs" there gives "\\Docs" and its child "x.txt"
             // gives "\\Docs\\x.txt".
             string myPath = currentPath + "\\" + element.Name;
-            if (element.IsFile)
-            {
-                // A local folder is created only when a file inside it is reached, so empty remote
-                // folders leave no local folder.
-                targetDir.Create();
-                // The file is opened only when the task runs, and FileMode.Create overwrites an
-                // existing file.
-                mainViewModel.AddTasks(Uploading.ServiceConnection.DownloadTask(() => File.Open(targetDir.FullName + "\\" + element.Name,
-                                                                            System.IO.FileMode.Create, System.IO.FileAccess.Write), myPath));
-                return;
-            }
             try
             {
+                if (element.IsFile)
+                {
+                    // A local folder is created only when a file inside it is reached, so empty remote
+                    // folders leave no local folder.
+                    targetDir.Create();
+                    // The file is opened only when the task runs, and FileMode.Create overwrites an
+                    // existing file.
+                    mainViewModel.AddTasks(Uploading.ServiceConnection.DownloadTask(() => File.Open(targetDir.FullName + "\\" + element.Name,
+                                                                                System.IO.FileMode.Create, System.IO.FileAccess.Write), myPath));
+                    return;
+                }
                 foreach (var e in Uploading.ServiceConnection.EnumerateEntries(myPath))
                 {
                     AddTasks(myPath, e, new DirectoryInfo(targetDir.FullName + "\\" + element.Name));
@@ -179,8 +179,9 @@ namespace Obtano.Wp7.AdvancedExplorer.ViewModels
             }
             catch (Exception e)
             {
-                // If a folder cannot be listed, the rest of that folder is skipped. Its siblings
-                // further up still get queued.
+                // If a folder cannot be listed, the rest of that folder is skipped. If a file's
+                // local folder cannot be created (outside the store), that file is skipped. The
+                // entries after it still get queued.
                 mainViewModel.Invoke(() => MessageBox.Show(string.Format("{0}{1}", AppResources.Error2, e), AppResources.Error, MessageBoxButton.OK));
             }
         }
