@@ -49,19 +49,6 @@ namespace Tests
             return Read();
         }
 
-        /// <summary>
-        /// Sends "show" until the screen holds the text (30 s at most).
-        /// </summary>
-        public string WaitFor(string text)
-        {
-            var screen = "";
-            for (var start = DateTime.Now; DateTime.Now - start < TimeSpan.FromSeconds(30) && !screen.Contains(text); )
-            {
-                screen = Send("show");
-            }
-            return screen;
-        }
-
         string Read()
         {
             var text = new StringBuilder();
